@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class DeactivateAfterAwake : MonoBehaviour {
+
+	void Start () {
+	
+	}
+
+	void Update () {
+	
+	}
+
+}

@@ -1,0 +1,160 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using AC;
+
+/// <summary>
+/// Persistent singleton for trophies: earned flags live in PlayerPrefs as "trophy_&lt;id&gt;", and
+/// popups are queued so only one shows at a time.
+/// </summary>
+public class TrophyManager : MonoBehaviour
+{
+
+    public static TrophyManager instance;
+
+    [System.Serializable]
+    public class SingleTrophy {
+        public int id;
+        public bool hidden;
+        public int title_id;
+        public int desc_id;
+        public string googlePlayID;
+        public Sprite icon_earned;
+        public Sprite icon_unearned;
+
+        public bool earned;
+    }
+
+    public SingleTrophy[] trophies;
+    public GameObject TrophyAnimation;
+    private Queue<SingleTrophy> EarnQueue;
+    public GameObject FadeCanvasPrefab;
+
+    private void Awake() {
+        // A copy created on a later scene load destroys itself and keeps the first instance.
+        if (instance != null) {
+            Destroy(gameObject);
+            return;
+        }
+
+        instance = this;
+        DontDestroyOnLoad(gameObject);
+
+
+        var fade = Instantiate(FadeCanvasPrefab);
+        DontDestroyOnLoad(fade);
+
+        EarnQueue = new Queue<SingleTrophy>();
+
+        foreach (var t in trophies) {
+            var p = PlayerPrefs.GetInt("trophy_"+t.id,-1);
+            // A missing key reads -1, which counts as not earned; only a positive value counts.
+            t.earned = (p > 0);
+        }
+
+        CheckPlatinumTrophy();
+    }
+    public void CheckSteamTrophies() {
+    }
+    /// <summary>
+    /// Looks up a speech line by id and translates it when the language index is above 0; missing
+    /// lines give an empty string.
+    /// </summary>
+    public static string GetCurrentTranslation(int id)
+    {
+        int trans_id = id;
+        var speech = KickStarter.speechManager.GetLine(trans_id);
+
+        if (speech == null) {
+            return string.Empty;
+        }
+
+        string text = speech.text;
+        int language = Options.GetLanguage();
+
+        if (language > 0)
+        {
+            text = KickStarter.runtimeLanguages.GetTranslation(text, trans_id, language);
+        }
+
+		// Turns escaped "\n" in the text into real line breaks.
+		text = text.Replace("\\n", "\n");
+        return text;
+    }
+    public SingleTrophy GetTrophyById(int _id) {
+        foreach (var t in trophies) {
+            if (t.id == _id) {
+                return t;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Shows the next queued trophy, or if the queue is empty, rechecks platinum and frees the
+    /// popup slot.
+    /// </summary>
+    public void FinishedShowingTrophy() {
+        if (EarnQueue.Count > 0) {
+            var thisTrophy = EarnQueue.Dequeue();
+            AnimateTrophyEarn(thisTrophy);
+            return;
+        }
+        CheckPlatinumTrophy();
+        showingTrophy = false;
+    }
+
+    void AnimateTrophyEarn(SingleTrophy sinTro) {
+        showingTrophy = true;
+        var inst = Instantiate(TrophyAnimation);
+        var TrophyPanel = inst.GetComponent<TrophyPanel>();
+        TrophyPanel.HeadlineTxt = GetCurrentTranslation(sinTro.title_id);
+        TrophyPanel.DescriptionTxt = GetCurrentTranslation(sinTro.desc_id);
+        TrophyPanel.AchievedLogo = sinTro.icon_earned;
+        TrophyPanel.achieved = true;
+        TrophyPanel.UpdateView();
+    }
+
+    private bool showingTrophy = false;
+    void EarnSteamTrophy(SingleTrophy thisTrop) {
+    }
+
+
+    /// <summary>
+    /// Awards trophy 59215 once every other trophy is earned; that trophy is skipped in the check.
+    /// </summary>
+    void CheckPlatinumTrophy() {
+        foreach (var t in trophies) {
+            if (t.id == 59215) continue;
+            if (!t.earned) {
+                return;
+            }
+        }
+        EarnTrophy(59215);
+    }
+    public void EarnTrophy(int id)
+    {
+        var spTro = GetTrophyById(id);
+        if (spTro == null) {
+            return;
+        }
+
+        // Duplicate awards are ignored, so nothing is saved or shown twice.
+        if (spTro.earned) {
+            return;
+        }
+        PlayerPrefs.SetInt("trophy_"+id, 1);
+        
+        spTro.earned = true;
+        EarnSteamTrophy(spTro);
+        // While a popup is showing, new trophies wait in the queue, and FinishedShowingTrophy
+        // plays them in order.
+        if (showingTrophy) {
+            EarnQueue.Enqueue(spTro);
+        } else {
+            AnimateTrophyEarn(spTro);
+            CheckPlatinumTrophy();
+            TrophyPanelView.instance.UpdateShowing();
+        }
+    }
+}
