@@ -53,7 +53,7 @@ public class SteamLanguage : MonoBehaviour
                 return 4; // spanish
             case "ru":
                 return 3; // russian
-            case "br":
+            case "pt":
                 return 6; // brasilian
         }
     }

@@ -1,0 +1,9 @@
+/// <summary>
+/// Ids of the AC local variables that the scripts read and set.
+/// </summary>
+public enum LocalVariable
+{
+    CaroIsInTrunkWIthPlayer,
+    CamperDoorBlocked,
+    IsMenuBlocked
+}
