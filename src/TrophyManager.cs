@@ -91,8 +91,8 @@ public class TrophyManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the next queued trophy, or if the queue is empty, rechecks platinum and frees the
-    /// popup slot.
+    /// Shows the next queued trophy, or if the queue is empty, frees the popup slot and rechecks
+    /// platinum, so that its popup can show.
     /// </summary>
     public void FinishedShowingTrophy() {
         if (EarnQueue.Count > 0) {
@@ -100,8 +100,8 @@ public class TrophyManager : MonoBehaviour
             AnimateTrophyEarn(thisTrophy);
             return;
         }
-        CheckPlatinumTrophy();
         showingTrophy = false;
+        CheckPlatinumTrophy();
     }
 
     void AnimateTrophyEarn(SingleTrophy sinTro) {
