@@ -33,6 +33,7 @@ static class Program
         Run(0.5f);
         Find<PlayMusic>().SwitchScene();
         Run(0.5f);
+        Find<RunActionList>().Run();
 
         var stick = new InvItem { id = 1, label = "Stick" };
         KickStarter.runtimeInventory.localItems.Add(stick);

@@ -61,7 +61,6 @@ namespace AC
 
         public static bool GetBooleanValue(int id) => Get(id).val == 1f;
         public static void SetBooleanValue(int id, bool value) => Get(id).val = value ? 1f : 0f;
-        public static int GetIntegerValue(int id) => (int)Get(id).val;
         public static void SetIntegerValue(int id, int value) => Get(id).val = value;
         public static float GetFloatValue(int id) => Get(id).val;
         public static void SetFloatValue(int id, float value) => Get(id).val = value;
