@@ -45,7 +45,8 @@ static class Program
 
         var owl = Find<MainScreenTimer>().OwlsAtNight.GetComponent<AudioSource>();
         Console.WriteLine("Owl warning after " + RunUntil(() => owl.isPlaying, 60f).ToString("0.0") + " more s");
-        Console.WriteLine("Shot after " + RunUntil(() => Object.FindObjectsOfType<MatomoConnection>().Length > 0, 60f).ToString("0.0") + " more s; camera size " + Find<Camera>().orthographicSize + ", UI inset " + Find<FitUIToAspectRatio>().mainPanel.sizeDelta + ", water offset " + Find<Water2DScript>().GetComponent<Renderer>().material.mainTextureOffset);
+        Console.WriteLine("Shot after " + RunUntil(() => Object.FindObjectsOfType<MatomoConnection>().Length > 0, 60f).ToString("0.0") + " more s");
+        Console.WriteLine("Play scene: camera size " + Find<Camera>().orthographicSize + ", UI inset " + Find<FitUIToAspectRatio>().mainPanel.sizeDelta.x + " wide, water offset " + Find<Water2DScript>().GetComponent<Renderer>().material.mainTextureOffset.x.ToString("0.00"));
         Run(1f);
         for (var popups = Object.FindObjectsOfType<PlayAudio>(); popups.Length > 0; popups = Object.FindObjectsOfType<PlayAudio>())
         {

@@ -19,7 +19,6 @@ namespace UnityEngine
 
         public static Vector2 operator *(float d, Vector2 v) => new Vector2(d * v.x, d * v.y);
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public override string ToString() => "(" + x + ", " + y + ")";
     }
 
     public struct Vector3
@@ -112,7 +111,7 @@ namespace UnityEngine
         public static bool visible = true;
     }
 
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, Android, IPhonePlayer, tvOS }
+    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, tvOS }
 
     public static class Application
     {

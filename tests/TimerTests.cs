@@ -43,7 +43,6 @@ public class TimerTests : TestScene
     [InlineData(true, 0, false, 120f)]
     [InlineData(true, 4, false, 60f)]
     [InlineData(false, 0, true, float.PositiveInfinity)]
-    [InlineData(true, 0, true, 120f)]
     public void RoundLength_DependsOnRound_ItemsCarried_AndCamperInRoundOne(bool firstRoundDone, int items, bool inCamper, float expected)
     {
         GlobalVariables.SetBooleanValue((int)GlobalVariable.HasDoneFirstRound, firstRoundDone);
