@@ -71,6 +71,7 @@ public class ActionTests : TestScene
         var b = new GVar(2) { textVal = "x" };
         var preset = new VarPreset(new List<GVar> { a, b }, new[] { 0, 1, 2 });
         Assert.Equal(3, preset.ID);
+        Assert.Equal(2, new VarPreset(new List<GVar>(), new[] { 1, 0 }).ID);
         Assert.Equal(5f, preset.GetPresetValue(1).val);
         Assert.Equal("x", preset.GetPresetValue(2).textVal);
 

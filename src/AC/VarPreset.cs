@@ -33,14 +33,11 @@ namespace AC
 				presetValues.Add (new PresetValue (_var));
 			}
 
-			// ID starts at 0 and is bumped by one for each match in a single pass, in array order.
+			// ID is the lowest number from 0 up that no ID in the array holds, in any order.
 			// With {0, 1, 2} the ID ends at 3.
-			foreach (int id in idArray)
+			while (System.Array.IndexOf (idArray, ID) >= 0)
 			{
-				if (ID == id)
-				{
-					ID ++;
-				}
+				ID ++;
 			}
 
 			label = "New preset";
