@@ -43,6 +43,7 @@ public class MenuOptions : MonoBehaviour
         if (LocalVariables.GetBooleanValue((int)LocalVariable.IsMenuBlocked)) {
             return;
         }
+        LocalVariables.SetBooleanValue((int)LocalVariable.IsMenuBlocked, true);
         PlayerMenus.GetMenuWithName("Pause").TurnOff(true);
         PlayerMenus.GetMenuWithName("Options").TurnOff(true);
         PlayerMenus.GetMenuWithName("Trophies").TurnOff(true);
@@ -82,7 +83,7 @@ public class MenuOptions : MonoBehaviour
         GlobalVariables.SetBooleanValue((int)GlobalVariable.IsMenuBlocked, false);
         GlobalVariables.SetBooleanValue((int)GlobalVariable.TouchedUnlockingPanel, false);
         GlobalVariables.SetBooleanValue((int)GlobalVariable.TakenWireOutOfPile, false);
-        GlobalVariables.SetIntegerValue((int)GlobalVariable.MainPauseTimer, 0);
+        GlobalVariables.SetFloatValue((int)GlobalVariable.MainPauseTimer, 0);
         GlobalVariables.SetBooleanValue((int)GlobalVariable.WireConnected, false);
         GlobalVariables.SetBooleanValue((int)GlobalVariable.PlayerIsReachingIntoPipe, false);
         GlobalVariables.SetBooleanValue((int)GlobalVariable.CamperIsOpeningDoor, false);
