@@ -62,8 +62,7 @@ public class TrophyManager : MonoBehaviour
     /// </summary>
     public static string GetCurrentTranslation(int id)
     {
-        int trans_id = id;
-        var speech = KickStarter.speechManager.GetLine(trans_id);
+        var speech = KickStarter.speechManager.GetLine(id);
 
         if (speech == null) {
             return string.Empty;
@@ -74,7 +73,7 @@ public class TrophyManager : MonoBehaviour
 
         if (language > 0)
         {
-            text = KickStarter.runtimeLanguages.GetTranslation(text, trans_id, language);
+            text = KickStarter.runtimeLanguages.GetTranslation(text, id, language);
         }
 
 		// Turns escaped "\n" in the text into real line breaks.
@@ -104,19 +103,19 @@ public class TrophyManager : MonoBehaviour
         CheckPlatinumTrophy();
     }
 
-    void AnimateTrophyEarn(SingleTrophy sinTro) {
+    void AnimateTrophyEarn(SingleTrophy trophy) {
         showingTrophy = true;
         var inst = Instantiate(TrophyAnimation);
-        var TrophyPanel = inst.GetComponent<TrophyPanel>();
-        TrophyPanel.HeadlineTxt = GetCurrentTranslation(sinTro.title_id);
-        TrophyPanel.DescriptionTxt = GetCurrentTranslation(sinTro.desc_id);
-        TrophyPanel.AchievedLogo = sinTro.icon_earned;
-        TrophyPanel.achieved = true;
-        TrophyPanel.UpdateView();
+        var panel = inst.GetComponent<TrophyPanel>();
+        panel.HeadlineTxt = GetCurrentTranslation(trophy.title_id);
+        panel.DescriptionTxt = GetCurrentTranslation(trophy.desc_id);
+        panel.AchievedLogo = trophy.icon_earned;
+        panel.achieved = true;
+        panel.UpdateView();
     }
 
     private bool showingTrophy = false;
-    void EarnSteamTrophy(SingleTrophy thisTrop) {
+    void EarnSteamTrophy(SingleTrophy trophy) {
     }
 
 
@@ -134,25 +133,25 @@ public class TrophyManager : MonoBehaviour
     }
     public void EarnTrophy(int id)
     {
-        var spTro = GetTrophyById(id);
-        if (spTro == null) {
+        var trophy = GetTrophyById(id);
+        if (trophy == null) {
             return;
         }
 
         // Duplicate awards are ignored, so nothing is saved or shown twice.
-        if (spTro.earned) {
+        if (trophy.earned) {
             return;
         }
         PlayerPrefs.SetInt("trophy_"+id, 1);
         
-        spTro.earned = true;
-        EarnSteamTrophy(spTro);
+        trophy.earned = true;
+        EarnSteamTrophy(trophy);
         // While a popup is showing, new trophies wait in the queue, and FinishedShowingTrophy
         // plays them in order.
         if (showingTrophy) {
-            EarnQueue.Enqueue(spTro);
+            EarnQueue.Enqueue(trophy);
         } else {
-            AnimateTrophyEarn(spTro);
+            AnimateTrophyEarn(trophy);
             CheckPlatinumTrophy();
             TrophyPanelView.instance.UpdateShowing();
         }
