@@ -46,7 +46,7 @@ public class CameraClamp : MonoBehaviour {
     void Start () {
         ThisCam = gameObject.GetComponent<Camera>();
         ACCamera = gameObject.GetComponent<AC.GameCamera2D>();
-        screenAspect = (float)Screen.width / (float)Screen.height;
+        screenAspect = (float)Screen.width / Screen.height;
 
         // Abs makes the sizes independent of marker order. The constraints still assume TopLeftMax
         // is left of and above BottomRightMax.
@@ -113,7 +113,7 @@ public class CameraClamp : MonoBehaviour {
             return;
 
         // Aspect is re-read each frame so resolution changes are followed.
-        screenAspect = (float)Screen.width / (float)Screen.height;
+        screenAspect = (float)Screen.width / Screen.height;
         ClampSize();
         UpdateACConstraints();
 

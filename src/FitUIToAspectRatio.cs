@@ -37,7 +37,7 @@ public class FitUIToAspectRatio : MonoBehaviour
 			return;
 		}
 
-		Rect limitedScreen = KickStarter.mainCamera.LimitMenuToAspect (new Rect (0f, 0f, (float) Screen.width, (float) Screen.height));
+		Rect limitedScreen = KickStarter.mainCamera.LimitMenuToAspect (new Rect (0f, 0f, Screen.width, Screen.height));
 		// Converts screen pixels to reference units, e.g. a 1024 reference on a 2048-wide screen
 		// gives 0.5.
 		float multiplier = (m_canvasScaler != null) ? (m_canvasScaler.referenceResolution.x / Screen.width) : 1f;

@@ -62,7 +62,6 @@ public class MainScreenTimer : MonoBehaviour
         // Shows the trash can button only while an item is held; hiding waits out a frame
         // countdown so a brief deselect does not make it flicker.
         var TrashcanElement = PlayerMenus.GetElementWithName("Inventory", "Trashcan");
-        var TrashMenuIsActive = TrashcanElement.IsVisible;
         // check if trash can element should be activated
         if ((KickStarter.runtimeInventory.SelectedItem != null) != TrashcanElement.IsVisible)
         {
