@@ -9,18 +9,18 @@ public class RandomAugen : MonoBehaviour
     public float Offset;
 
     private float Timer;
-    private float Rander;
+    private float RandomDelay;
     void ShowAugen() {
         Augen.SetTrigger("Augen");
         Timer = 0;
-        Rander = Random.Range(2.3f,12.4f);
+        RandomDelay = Random.Range(2.3f,12.4f);
     }
 
     void Start()
     {
         // A negative start delays only the first trigger by Offset seconds.
         Timer = -Offset;
-        Rander = Random.Range(2.3f,12.4f);
+        RandomDelay = Random.Range(2.3f,12.4f);
     }
 
 
@@ -28,7 +28,7 @@ public class RandomAugen : MonoBehaviour
     {
         Timer += Time.deltaTime;
 
-        if (Timer > 6 + Rander) {
+        if (Timer > 6 + RandomDelay) {
             ShowAugen();
         }
     }

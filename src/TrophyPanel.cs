@@ -55,9 +55,9 @@ public class TrophyPanel : MonoBehaviour
 
 
             if (Logo == null && gameObject.transform.Find("Image") != null) {
-                var text = gameObject.transform.Find("Image").gameObject;
-                if (text != null) {
-                    Logo = text.GetComponent<Image>();
+                var image = gameObject.transform.Find("Image").gameObject;
+                if (image != null) {
+                    Logo = image.GetComponent<Image>();
                 }
             }
             if (Logo != null) {
@@ -74,9 +74,9 @@ public class TrophyPanel : MonoBehaviour
                     // already applied.
                     return;
                 }
-                var text = gameObject.transform.Find("Background").gameObject;
-                if (text != null) {
-                    BackgroundColor = text.GetComponent<Image>();
+                var background = gameObject.transform.Find("Background").gameObject;
+                if (background != null) {
+                    BackgroundColor = background.GetComponent<Image>();
                 }
             }
             if (BackgroundColor != null) {
